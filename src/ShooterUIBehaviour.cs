@@ -76,7 +76,7 @@ public class ShooterUIBehaviour : MonoBehaviour {
 
 
 
-		// UnlockBtnClick spends from this cached count, which is read once when the screen starts.
+		// UnlockBtnClick reads the count again, as another card may have spent from it since.
 		star = PlayerPrefs.GetInt ("hitup_star");
 	
 	}
@@ -119,6 +119,7 @@ public class ShooterUIBehaviour : MonoBehaviour {
 	public void UnlockBtnClick(){
 
 		// Nothing happens when stars are short.
+		star = PlayerPrefs.GetInt ("hitup_star");
 		if (star >= shooterstar) {
 			
 			star = star - shooterstar;
