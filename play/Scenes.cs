@@ -126,7 +126,7 @@ public static class Scenes {
 			sb.shooterid = i;
 			sb.bullet = bullet;
 			sb.bulletpoint = Make ("BulletPoint", shooter.transform, 0, 1);
-			sb.bulletupforce = 1.5f;
+			sb.bulletupforce = 2.5f;
 			sb.bulletRotationForce = 0.5f;
 			sb.speed = 0.15f - 0.01f * i;
 			if (i == 6 || i == 7) {
