@@ -88,7 +88,7 @@ public static class Program {
 			Vector3 p = sprite.transform.position;
 			TextMesh label = sprite.gameObject.GetComponentInChildren<TextMesh> ();
 			if (Math.Abs (p.x) <= 6 && Math.Abs (p.y) <= 10) {
-				Console.WriteLine ($"  {sprite.gameObject.name} at ({p.x:0.0}, {p.y:0.0}) {sprite.color}" + (label == null ? "" : " [" + label.text + "]"));
+				Console.WriteLine ($"  {sprite.gameObject.name} at ({p.x:0.0}, {p.y:0.0}) turned {sprite.transform.rotation.eulerAngles.z:0} {sprite.color}" + (label == null ? "" : " [" + label.text + "]"));
 			}
 		}
 		foreach (ParticleSystem burst in Object.FindObjectsOfType<ParticleSystem> ().Where (b => b.isPlaying)) {
