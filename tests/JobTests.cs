@@ -167,6 +167,7 @@ public class JobTests : GameTest {
 	public void A_block_at_the_bottom_or_on_the_shooter_or_a_bullet_on_the_shooter_loses () {
 		PlayerPrefs.SetInt ("hitup_star", 4);
 		Play (2);
+		GameObject.Find ("Star(Clone)").SetActive (false);
 		Hold (Block (), 0, 0);
 		Shoot (0);
 		Lose ();
