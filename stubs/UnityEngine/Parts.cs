@@ -42,7 +42,6 @@ namespace UnityEngine {
 	public class Sprite : Object { }
 
 	public class SpriteRenderer : Behaviour {
-		public Sprite sprite;
 		public Color color = Color.white;
 	}
 
@@ -86,12 +85,9 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>No animation is rebuilt: the menu simply shows.</summary>
 	public class Animator : Component {
-		public int state;
-
-		public void Play (int stateNameHash) {
-			state = stateNameHash;
-		}
+		public void Play (int stateNameHash) { }
 	}
 
 	public class Camera : Behaviour {
