@@ -12,7 +12,7 @@ public class ColorPicker : MonoBehaviour {
 	public int num2=2;
 
 	public Color GetRandomObsColor(){
-		colind2 = Random.Range (0, colors2.Length - 1);
+		colind2 = Random.Range (0, colors2.Length);
 		return colors2 [colind2];
 	}
 

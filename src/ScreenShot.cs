@@ -29,6 +29,7 @@ public class ScreenShot : MonoBehaviour {
 		screenTexture.Apply ();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy (screenTexture);
 
 		// Names have one-second resolution, so captures in the same second share a file name.
 		string destination = Path.Combine (Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");

@@ -258,6 +258,7 @@ public class JobTests : GameTest {
 		ColorPicker picker = GameObject.Find ("ColorPicker").GetComponent<ColorPicker> ();
 		Assert.Contains (Block ().GetComponent<SpriteRenderer> ().color, picker.colors2);
 		Assert.Equal (picker.colors2 [2], picker.GetObsColorByInd (2));
+		Assert.Contains (picker.colors2 [picker.colors2.Length - 1], Enumerable.Range (0, 200).Select (i => picker.GetRandomObsColor ()));
 		Color a = new Color (1, 0, 0), b = new Color (0, 0, 1);
 		Assert.Equal (a, picker.GetObsTwoColor (a, b));
 		Assert.Equal (b, GameObject.Find ("ColorPicker").GetComponent<ColorPicker> ().GetObsTwoColor (a, b));
