@@ -142,7 +142,7 @@ public class LevelBehaviour : MonoBehaviour {
 
 
 		// Three blocks plus one per ten levels, capped at ten: level 25 gives 5.
-		obscount = 3 + (int)lno / 10;
+		obscount = 3 + lno / 10;
 		if (obscount >= 10) {
 			obscount = 10;
 		}
@@ -156,9 +156,9 @@ public class LevelBehaviour : MonoBehaviour {
 
 		// Replaces the prefab reference with the instance; WaitStar later moves and reuses this
 		// same object.
-		star = (GameObject)Object.Instantiate (star, new Vector3 (Random.Range (-5f, 5f), Random.Range (dashline1pos, dashline2pos), 0), Quaternion.identity);
+		star = Object.Instantiate (star, new Vector3 (Random.Range (-5f, 5f), Random.Range (dashline1pos, dashline2pos), 0), Quaternion.identity);
 
-		((StarBehavior)star.GetComponent<StarBehavior> ()).shrinkout = true;
+		star.GetComponent<StarBehavior> ().shrinkout = true;
 
 
 		dashline1.position = new Vector3 (0, dashline1pos, 0);
@@ -260,11 +260,11 @@ public class LevelBehaviour : MonoBehaviour {
 			return;
 		}
 			
-		GameObject blast =((GameObject)Object.Instantiate (obstacle [obs[obsindex]]));
+		GameObject blast = Object.Instantiate (obstacle [obs[obsindex]]);
 
 		float x = Random.Range (-4f, 4f);
 		blast.transform.position = new Vector3 (x, 8, 0);
-		blast.transform.rotation = Quaternion.Euler(new Vector3 (0, 0, (float) Random.Range(0,360)));
+		blast.transform.rotation = Quaternion.Euler(new Vector3 (0, 0, Random.Range(0,360)));
 
 		blast.GetComponent<ObstacleBehaviour> ().hitpointtxt.text = obshitpoints [obsindex].ToString ();
 
@@ -339,7 +339,7 @@ public class LevelBehaviour : MonoBehaviour {
 			float x = Random.Range (-5f, 5f);
 			star.transform.position = new Vector3 (x, Random.Range (dashline1.transform.position.y, dashline2.transform.position.y), 0);
 
-			((StarBehavior)star.GetComponent<StarBehavior> ()).shrinkout = true;
+			star.GetComponent<StarBehavior> ().shrinkout = true;
 		}
 	}
 }

@@ -86,7 +86,7 @@ public class ShooterUIBehaviour : MonoBehaviour {
 		string []curdata=PlayerPrefs.GetString ("hitup_shooterdata" + shooterid).Split (',');
 
 
-		return int.Parse (curdata [id].ToString ());
+		return int.Parse (curdata [id]);
 	}
 
 	private void UnlockShooter(){
