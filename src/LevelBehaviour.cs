@@ -69,9 +69,6 @@ public class LevelBehaviour : MonoBehaviour {
 		float currentmass = 1.0f;
 		float currentgravity = 1.3f;
 
-		float cg = 0;
-		float cm = 0;
-
 		float nextmass = 1.0f;
 		float nextgravity = 1.3f;
 
@@ -97,11 +94,8 @@ public class LevelBehaviour : MonoBehaviour {
 				dashline1pos = dashline1s;
 				dashline2pos = dashline2s;
 			}
-			cm = 0.2f;
-			cg = 0.3f;
-
-			nextmass += cm;
-			nextgravity += cg;
+			nextmass += 0.2f;
+			nextgravity += 0.3f;
 
 
 			dashline1s += 0.5f;

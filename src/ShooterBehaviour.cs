@@ -49,13 +49,13 @@ public class ShooterBehaviour : MonoBehaviour {
 					// Shooter 8 fires two bullets 0.3 apart and shooter 9 fires three bullets 0.4
 					// apart, spreading to the right.
 					if (shooterid == 8) {
-						Vector3 dPos = new Vector3(bulletpoint.transform.position.x,bulletpoint.transform.position.y,bulletpoint.transform.position.z);
+						Vector3 dPos = bulletpoint.transform.position;
 
 						Object.Instantiate (bullet, dPos, Quaternion.identity);
 						dPos.x += 0.3f;
 						Object.Instantiate (bullet, dPos, Quaternion.identity);
 					} else if (shooterid == 9) {
-						Vector3 dPos = new Vector3(bulletpoint.transform.position.x,bulletpoint.transform.position.y,bulletpoint.transform.position.z);
+						Vector3 dPos = bulletpoint.transform.position;
 
 						Object.Instantiate (bullet, dPos, Quaternion.identity);
 
