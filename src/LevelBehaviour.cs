@@ -21,7 +21,7 @@ public class LevelBehaviour : MonoBehaviour {
 	int[] obshitpoints;
 
 	int wincount;
-	int tmpcount=0;
+	int destroyedcount=0;
 	int obscount;
 	int obsindex=0;
 	string obs_data;
@@ -78,15 +78,15 @@ public class LevelBehaviour : MonoBehaviour {
 		float dashline1s = -4;
 		float dashline2s = 6;
 
-		int m = 0;
-		int mx = 9;
+		int bandmin = 0;
+		int bandmax = 9;
 
 
 		// Each band of ten levels (0-9, 10-19, ...) adds 0.2 mass and 0.3 gravity and raises both
 		// dash lines by 0.5. Level 25 sits in the third band: mass 1.4, gravity 1.9, lines at -3
 		// and 7. Levels 100 and up match no band and take the fixed values below.
 		for (int i = 0; i < 10; i++) {
-			if (lno >= m && lno <= mx) {
+			if (lno >= bandmin && lno <= bandmax) {
 				currentmass = nextmass;
 				currentgravity = nextgravity;
 
@@ -102,8 +102,8 @@ public class LevelBehaviour : MonoBehaviour {
 			dashline2s += 0.5f;
 
 
-			m += 10;
-			mx += 10;
+			bandmin += 10;
+			bandmax += 10;
 		}
 
 
@@ -128,7 +128,7 @@ public class LevelBehaviour : MonoBehaviour {
 			
 
 
-		// Stored so CreateObstcle applies them to every block it spawns.
+		// Stored so CreateObstacle applies them to every block it spawns.
 		PlayerPrefs.SetFloat ("hitup_obsgravity", currentgravity);
 
 		PlayerPrefs.SetFloat ("hitup_obsmass", currentmass);
@@ -226,10 +226,10 @@ public class LevelBehaviour : MonoBehaviour {
 
 		} else {
 			
-			string oldata = PlayerPrefs.GetString ("hitup_obsdata");
+			string olddata = PlayerPrefs.GetString ("hitup_obsdata");
 			// Reads maxobs entries, which matches because the same level always yields the same
 			// count.
-			string []fdata = oldata.Split (';')[1].Split(':');
+			string []fdata = olddata.Split (';')[1].Split(':');
 			for (int i = 0; i < maxobs; i++) {
 				string[] inds = fdata [i].Split (',');
 				obs [i] = int.Parse(inds[0]);
@@ -242,27 +242,27 @@ public class LevelBehaviour : MonoBehaviour {
 		}
 
 	
-		CreateObstcle ();
+		CreateObstacle ();
 
 	}
 
 	/// <summary>
 	/// Spawns the next block at the top, one at a time; does nothing once all have been spawned.
 	/// </summary>
-	public void CreateObstcle(){
+	public void CreateObstacle(){
 		if (obsindex >= obscount) {
 			return;
 		}
 			
-		GameObject blast = Object.Instantiate (obstacle [obs[obsindex]]);
+		GameObject newobstacle = Object.Instantiate (obstacle [obs[obsindex]]);
 
 		float x = Random.Range (-4f, 4f);
-		blast.transform.position = new Vector3 (x, 8, 0);
-		blast.transform.rotation = Quaternion.Euler(new Vector3 (0, 0, Random.Range(0,360)));
+		newobstacle.transform.position = new Vector3 (x, 8, 0);
+		newobstacle.transform.rotation = Quaternion.Euler(new Vector3 (0, 0, Random.Range(0,360)));
 
-		blast.GetComponent<ObstacleBehaviour> ().hitpointtxt.text = obshitpoints [obsindex].ToString ();
+		newobstacle.GetComponent<ObstacleBehaviour> ().hitpointtxt.text = obshitpoints [obsindex].ToString ();
 
-		Rigidbody2D rig2d = blast.GetComponent<Rigidbody2D> ();
+		Rigidbody2D rig2d = newobstacle.GetComponent<Rigidbody2D> ();
 
 		rig2d.gravityScale = PlayerPrefs.GetFloat ("hitup_obsgravity");
 		rig2d.mass = PlayerPrefs.GetFloat ("hitup_obsmass");
@@ -281,9 +281,9 @@ public class LevelBehaviour : MonoBehaviour {
 		if (uihandlermain.isplay) {
 
 
-			tmpcount++;
+			destroyedcount++;
 
-			if (tmpcount == wincount) {
+			if (destroyedcount == wincount) {
 				lno++;
 
 				PlayerPrefs.SetInt ("hitup_levelno", lno);
@@ -294,7 +294,7 @@ public class LevelBehaviour : MonoBehaviour {
 				return;
 			}
 
-			CreateObstcle ();
+			CreateObstacle ();
 		}
 	}
 
