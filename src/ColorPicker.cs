@@ -25,14 +25,14 @@ public class ColorPicker : MonoBehaviour {
 	/// Alternates between c1 and c2 on each call, starting with c1 because num starts even.
 	/// </summary>
 	public Color GetObsTwoColor(Color c1,Color c2){
-		Color tmpc;
+		Color color;
 		if (num % 2 == 0) {
-			tmpc = c1;
+			color = c1;
 		} else {
-			tmpc = c2;
+			color = c2;
 		}
 		num++;
-		return tmpc;
+		return color;
 	}
 
 	/// <summary>
@@ -40,14 +40,14 @@ public class ColorPicker : MonoBehaviour {
 	/// even.
 	/// </summary>
 	public float GetPingPongSize(float currentsize,float sizecut){
-		float tmp;
+		float size;
 		if (num2 % 2 == 0) {
-			tmp = currentsize;
+			size = currentsize;
 		} else {
-			tmp = currentsize - sizecut;
+			size = currentsize - sizecut;
 		}
 		num2++;
-		return tmp;
+		return size;
 	}
 
 

@@ -13,7 +13,7 @@ public class ShooterBehaviour : MonoBehaviour {
 
 
 	bool ispress;
-	float t;
+	float nextshottime;
 
 	UIHandlerMain uihandlermain;
 
@@ -31,7 +31,7 @@ public class ShooterBehaviour : MonoBehaviour {
 
 		if (uihandlermain.isplay) {
 			if (Input.GetMouseButtonDown (0)) {
-				t = Time.time;
+				nextshottime = Time.time;
 				ispress = true;
 			}
 			if (Input.GetMouseButtonUp (0)) {
@@ -42,10 +42,10 @@ public class ShooterBehaviour : MonoBehaviour {
 				Vector3 pos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 				this.transform.position = new Vector3 (pos.x, this.transform.position.y, this.transform.position.z);
 
-				// A press sets t to now, so the first shot fires immediately and later shots fire
-				// every speed seconds.
-				if (t <= Time.time) {
-					t = Time.time + speed;
+				// A press sets nextshottime to now, so the first shot fires immediately and later shots
+				// fire every speed seconds.
+				if (nextshottime <= Time.time) {
+					nextshottime = Time.time + speed;
 					// Shooter 8 fires two bullets 0.3 apart and shooter 9 fires three bullets 0.4
 					// apart, spreading to the right.
 					if (shooterid == 8) {

@@ -5,12 +5,12 @@ public class StarBehavior : MonoBehaviour {
 	LevelBehaviour lb;
 	public bool shrinkin, shrinkout;
 	public ParticleSystem ps;
-	AudioSource ass;
+	AudioSource audiosource;
 
 	// Use this for initialization
 	void Start () {
 		lb = GameObject.FindGameObjectWithTag ("Level").GetComponent<LevelBehaviour> ();	
-		ass = GetComponent<AudioSource> ();
+		audiosource = GetComponent<AudioSource> ();
 	}
 	
 	// Update is called once per frame
@@ -45,7 +45,7 @@ public class StarBehavior : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other){
 		if (other.gameObject.tag.Equals ("Bullet")) {
 			ps.Play ();
-			ass.Play ();
+			audiosource.Play ();
 			GetComponent<SpriteRenderer> ().enabled = false;
 			GetComponent<BoxCollider2D> ().enabled = false;
 			lb.CreateStar ();

@@ -24,7 +24,7 @@ public class UIHandlerMain : MonoBehaviour {
     public Sprite[] shooterimgs;
     public Image shooterimg;
 
-    AudioSource ass;
+    AudioSource audiosource;
     public AudioClip[] clip;
 
     private void Start () {
@@ -44,7 +44,7 @@ public class UIHandlerMain : MonoBehaviour {
         powerstartxt.text = (powerinc * 10).ToString();
         powerlbl.text = "Power : " + PlayerPrefs.GetInt("hitup_power").ToString();
 
-        ass = GetComponent<AudioSource>();
+        audiosource = GetComponent<AudioSource>();
     }
 
     public void SetLevelText (int lvlno) {
@@ -64,16 +64,16 @@ public class UIHandlerMain : MonoBehaviour {
 
         // The star balance is read from the reload menu text, so this only works after
         // ShowReloadMenu has copied startxt into it.
-        int availablescore = int.Parse(reloadstartxt.text);
+        int availablestar = int.Parse(reloadstartxt.text);
 
-        if(availablescore >= powerprice) {
-            int _power = PlayerPrefs.GetInt("hitup_power");
-            PlayerPrefs.SetInt("hitup_power", _power + powerinc);
+        if(availablestar >= powerprice) {
+            int power = PlayerPrefs.GetInt("hitup_power");
+            PlayerPrefs.SetInt("hitup_power", power + powerinc);
 
-            int _score = availablescore - powerprice;
-            PlayerPrefs.SetInt("hitup_star", _score);
+            int star = availablestar - powerprice;
+            PlayerPrefs.SetInt("hitup_star", star);
 
-            reloadstartxt.text = _score.ToString();
+            reloadstartxt.text = star.ToString();
             powerlbl.text = "Power : " + PlayerPrefs.GetInt("hitup_power").ToString();
 
             // Each purchase raises the next gain by one and the price to ten times that gain, e.g.
@@ -126,11 +126,11 @@ public class UIHandlerMain : MonoBehaviour {
         slideinc += hitpoint;
     }
 
-    public void CreateBlast (Color tmpcolor, Vector3 pos) {
+    public void CreateBlast (Color color, Vector3 pos) {
         var blast = Instantiate (particle, pos, Quaternion.identity);
         var bls = blast.GetComponent<ParticleSystem> ();
         var main = bls.main;
-        main.startColor = tmpcolor;
+        main.startColor = color;
         bls.Play ();
     }
 
@@ -163,15 +163,15 @@ public class UIHandlerMain : MonoBehaviour {
     }
 
     public void PlayShooterBlastSound () {
-        ass.clip = clip[0];
-        ass.Play ();
+        audiosource.clip = clip[0];
+        audiosource.Play ();
     }
     public void PlayObsBlastSound () {
-        ass.clip = clip[1];
-        ass.Play ();
+        audiosource.clip = clip[1];
+        audiosource.Play ();
     }
     public void PlayObsHitSound () {
-        ass.clip = clip[2];
-        ass.Play ();
+        audiosource.clip = clip[2];
+        audiosource.Play ();
     }
 }
