@@ -195,7 +195,7 @@ public class LevelBehaviour : MonoBehaviour {
 
 		// Regenerate only when the saved list belongs to another level, so replaying the same
 		// level reuses its blocks and hit points.
-		if (prevlno < lno || prevlno > lno) {
+		if (prevlno != lno) {
 
 			for (int i = 0; i < maxobs; i++) {
 				if (lno > 5) {
